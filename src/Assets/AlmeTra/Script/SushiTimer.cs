@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class SushiTimer : MonoBehaviour
+{
+    PackedSprite mBackgroundSprite;
+    PackedSprite mBarSprite;
+
+    void Awake()
+    {
+        mBackgroundSprite = GetComponent<PackedSprite>();
+        mBarSprite = mBackgroundSprite.transform.FindChild("TimerBar").gameObject.GetComponent<PackedSprite>();
+    }
+
+    public void SetTimerValue(float timer)
+    {
+        mBarSprite.SetSize(mBackgroundSprite.width * (timer), mBackgroundSprite.height);
+    }
+
+    public void SetTimerVisibile(bool flag1, bool flag2)
+    {
+        mBackgroundSprite.renderer.enabled = flag1;
+        mBarSprite.renderer.enabled = flag2;
+    }
+}

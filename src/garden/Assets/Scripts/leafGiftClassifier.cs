@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public enum FOUNTAIN_PIECES {
+    BlueGem= 0,
+    BlueGemSphere,
+    ColumnLower,
+    ColumnTop,
+    ColumnUpper,
+    EmeraldGem,
+    EmeraldGemSphere,
+    RubyGem,
+    RubyGemSphere,
+    DolphinBody,
+    DolphinFlippers,
+    DolphinTail,
+    FishBody,
+    FishHead,
+    FishTail,
+    SeaHorseBody,
+    SeaHorseHead, 
+    SeaHorseTail,
+    SealBody,
+    SealHead,
+    SealTail,
+    TotalPieces,
+}
