@@ -5,7 +5,7 @@ public class SushiCounterItem : MonoBehaviour {
 	public SushiManager.FOODDEF	mFood;
 	PackedSprite		mSprite;
 	Vector3				timer_offset = new Vector3( 0, 1, -1.1f );
-	Stopwatch			mTimerSprite = null;
+	SushiTimer			mTimerSprite = null;
 	
 	private	static
 	GameAudio.AUDIODEF	mTimerAudio = null;
@@ -118,7 +118,7 @@ public class SushiCounterItem : MonoBehaviour {
 		SushiManager sm = SushiManager.instance;
 		
 		GameObject timer_go = Instantiate(sm.StopwatchPrefab, new Vector3(0,0,0), Quaternion.identity) as GameObject;
-		mTimerSprite = timer_go.GetComponent<Stopwatch>();
+		mTimerSprite = timer_go.GetComponent<SushiTimer>();
         sm.ConnectObjectToParent(timer_go.transform, transform, timer_offset, Quaternion.identity, new Vector3(0.5f,0.5f,0.5f));
 		ResetItemTime();
 	}

@@ -27,6 +27,8 @@ public class GardenCamera : MonoBehaviour
 		DISPLAYOUTRO=15,
 		FINISHALL=16,
 		OUTRO=17,
+		// older names, set equal to the stage their < > checks (Pet, Gift, Missle, Spider, leafGift, GuiControl) stand for
+		STAGE_PAUSE=TUTORIAL, WAVE_BEETDIRECTION=BUBBLE, FIRSTGEM=BUBBLE, WAVE_CATERPILLAR=BUBBLE, PLAYGAME=WAVE_SPIDER, END=CLEANSCREEN, GAMEOVER=CLEANSCREEN, STAGE_GAMEOVER=CLEANSCREEN, FINALE=LAST_DANCE,
 	};
 	
 	
@@ -537,7 +539,7 @@ public class GardenCamera : MonoBehaviour
 	// Play tutorial message
 	//===========================================================================
 	// bring TutorialMsg
-	public void bringNextTutorialMsg(TutorialPanel.PANEL_TYPE type, string titleKey, string key, bool autoDismiss, bool contBtn, int y_high, float z, bool isBig ) { 
+	public void bringNextTutorialMsg(TutorialPanel.PANEL_TYPE type, string titleKey, string key, bool autoDismiss, bool contBtn, int y_high, float z, bool isBig = false ) { 
 		TextRef translator = TextRef.instance;
 		
 		GameObject tutorialPanel = GameObject.FindGameObjectWithTag("TutorialPanel");

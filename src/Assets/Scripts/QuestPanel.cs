@@ -72,7 +72,7 @@ public class QuestPanel : MonoBehaviour {
 		}
 	}
 	
-	public void SlideToCenter(string instruction, bool showDismissBtn)
+	public void SlideToCenter(string instruction, bool showDismissBtn = false)
 	{
 		isSliding = true;
 		slidein = true;

@@ -2942,7 +2942,7 @@ public class SushiTraining : MonoBehaviour {
         {
             SushiManager.SCHEDULEDEF current_schedule = manager.getChef(0).getSchedule(0);
 
-            if ((current_schedule.type == SushiManager.SCHEDULETYPE.MAKEFOOD) &&
+            if ((current_schedule.type == SushiManager.ScheduleType.makefood) &&
                (current_schedule.counter != null) &&
                (current_schedule.counter.mFood.servings == 0) &&
                (!current_schedule.counter.mFood.side) && (data.GetSushiPrepTraining()))

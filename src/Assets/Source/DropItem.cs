@@ -33,7 +33,7 @@ public class DropItem : BaseMoveObject {
 	}
 
 
-	public void SetDropType(int type, bool hasxmove, bool hasbounce, bool isClickable, bool removeNow, bool shadow, float scale){
+	public void SetDropType(int type, bool hasxmove = false, bool hasbounce = false, bool isClickable = true, bool removeNow = false, bool shadow = true, float scale = 0.9f){
 		hasBounce = hasbounce;
 		myDropFruitType = type;
 		allowCollect = isClickable;

@@ -28,7 +28,7 @@ public class JuiceProcess : MonoBehaviour {
 	private Vector3 timer_offset = new Vector3(0, 3, -2);
 	private int mOrigTimer;
 	private int mTimer;
-	private Stopwatch		mTimerSprite;
+	private SushiTimer		mTimerSprite;
 	
 	private void Awake() {
 		SushiManager gSushiManager = SushiManager.instance;
@@ -164,7 +164,7 @@ public class JuiceProcess : MonoBehaviour {
 	{
 		SushiManager gSushiManager = SushiManager.instance;
 		GameObject obj = (GameObject)Instantiate(gSushiManager.StopwatchPrefab, new Vector3(0, 0, 0), Quaternion.identity);
-		mTimerSprite = obj.GetComponent<Stopwatch>();
+		mTimerSprite = obj.GetComponent<SushiTimer>();
 		gSushiManager.ConnectObjectToParent(obj.transform, this.transform, timer_offset, Quaternion.identity, new Vector3(0.5f,0.5f,0.5f));
 		ResetItemTime();
 	}

@@ -1,5 +1,5 @@
 using UnityEngine;
-using SushiManager;
+using static SushiManager;
 using System.Collections.Generic;
 
 public class SushiStore : MonoBehaviour {

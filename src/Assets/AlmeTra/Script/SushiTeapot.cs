@@ -23,4 +23,10 @@ public partial class SushiTeapot : MonoBehaviour {
 		else
 			mTeaReady = true;
 	}
+
+	public void resetTeapot()
+	{
+		teapot_timer = 0;
+		mTeaReady = false;
+	}
 }

@@ -16,9 +16,9 @@ public class SushiTimer : MonoBehaviour
         mBarSprite.SetSize(mBackgroundSprite.width * (timer), mBackgroundSprite.height);
     }
 
-    public void SetTimerVisibile(bool flag1, bool flag2)
+    public void SetTimerVisibile(bool flag1, bool? flag2 = null)
     {
         mBackgroundSprite.renderer.enabled = flag1;
-        mBarSprite.renderer.enabled = flag2;
+        mBarSprite.renderer.enabled = flag2 ?? flag1; // no flag2: the bar follows the background
     }
 }

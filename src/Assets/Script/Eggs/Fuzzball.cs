@@ -3,6 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 [RequireComponent (typeof (PackedSprite))]
 public class Fuzzball : MonoBehaviour {
+	public enum ANIMAL { EGGSUSHI = 0, EGGORANGE = 1, EGGSTORY = 2 }	// petAttr.type: EGG_TYPE SUSHICAT, SUSHIMOUSE, JUICEMOUSE (EgghouseGame's prefabs; the story egg is 2)
+	public enum STAGE { EGG = 0 }	// petAttr.state of a new egg (EGG_STATE.EGG)
 	float WAIT_TIME;
 	private float myRewardCycleStart = 0.0f;
 	private float myWaitCycleStart = 0.0f;

@@ -87,6 +87,7 @@ public class SushiInfo : MonoBehaviour
 	}
 
 	public static SushiInfo instance;
+	public static class FOODPROCESS { public const uint none = 0; }	// "no process" value of SHOPPINGDEF.process / SushiFoodItem.processed
 
 	public bool JuiceGameActive;
 

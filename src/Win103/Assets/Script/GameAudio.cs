@@ -385,7 +385,7 @@ public class GameAudio : MonoBehaviour
         return id;
     }
 
-    public void PlayMusic(string id, float volume)
+    public void PlayMusic(string id, float volume = 1.0f)
     {
         GameGlobals glob = GameGlobals.instance;
         SOUNDDEF data = FindSoundData(id);
@@ -440,7 +440,7 @@ public class GameAudio : MonoBehaviour
 
     // ***************************** sound functions **********************//
 
-    public AUDIODEF Play2DSound(string id, float volume)
+    public AUDIODEF Play2DSound(string id, float volume = 1.0f)
     {
         AUDIODEF audio = null;
         SOUNDDEF data = FindSoundData(id);

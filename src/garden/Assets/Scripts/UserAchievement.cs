@@ -21,6 +21,7 @@ public enum BONUS_TYPE {
     STRAWBERRY=1,
     ORANGE=2,
     RAREFRUIT=4,
+    BEE=4, // DropItem: fruit drops 0-3 are < BEE, the honey drop (4) is BEE
     LEAF,
     CHAIN,
     KILLBEE,
@@ -65,6 +66,7 @@ public enum EGG_STATE {
     EGG_CRACKED,
     BABY,
     ADULT,
+    ADULT_NO_STUDY=ADULT,
     ADULT_STUDY,
     GRADUATION,
 }
@@ -74,6 +76,7 @@ public enum EGG_TYPE {
     SUSHIMOUSE,
     JUICEMOUSE,
     GARDENPET,
+    KYU,
 }
 
 public enum FRUIT_TYPE {
@@ -166,4 +169,6 @@ public enum TUTORIAL_TYPE {
     TUTORIAL_SMALLBOTTLE,
     TUTORIAL_BOMB,
     TUTORIAL_TOTAL,
+    TUTORIAL_BUBBLE_CLICK,
+    TUTORIAL_PICKFRUIT,
 }

@@ -1,0 +1,6 @@
+// PlayAnim indices of the CanonAim sprite (Canon.cs): idle, held down, no rockets left.
+public enum CANON_ANIM {
+	RELEASED_ENABLED,
+	PRESSED_ENABLED,
+	PRESSED_DISABLED,
+}

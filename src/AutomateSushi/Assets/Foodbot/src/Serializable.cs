@@ -1,0 +1,3 @@
+// Namespace the Foodbot files import (using GameName.Serializable;); none of their names comes from it.
+namespace GameName.Serializable {
+}

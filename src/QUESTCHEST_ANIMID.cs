@@ -1,0 +1,5 @@
+// PlayAnim indices of the town map quest chest (TownMapMenu).
+public enum QUESTCHEST_ANIMID {
+	STAY_CLOSED,
+	DISAPPEAR,
+}
