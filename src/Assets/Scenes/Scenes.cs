@@ -5,6 +5,11 @@ public static class Scenes {
 
 	public static void Register() {
 		Host.RegisterScene("Main", MainScene.Build);
+		Host.RegisterScene("Bubble", BubbleScene.Build);
+		Host.RegisterScene("Sushi", SushiScene.BuildSushi);
+		Host.RegisterScene("Juice", SushiScene.BuildJuice);
+		Host.RegisterScene("Egghouse", EgghouseScene.Build);
+		Host.RegisterScene("Shop", ShopScene.Build);
 	}
 
 	// A camera tagged MainCamera, as every level has; it sees the 10 units high that the levels lay out.
