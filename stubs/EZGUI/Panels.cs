@@ -110,6 +110,8 @@ public class UIPanelManager : MonoBehaviour
 	{
 		Init();
 		if (panel == null) return;
+		// The panel already shown stays as it is.
+		if (panel == current && panel.gameObject.activeSelf) return;
 		if (current != null && current != panel) current.StartDismiss(immediate);
 		current = panel;
 		Host.Print("[panel] " + panel.name);
