@@ -1891,7 +1891,7 @@ public class StoreData : MonoBehaviour
     private static bool MissleOwned(STOREDEF def)
     {
         GameGlobals gGameGlobals = GameGlobals.instance;
-        if ((gGameGlobals.save_data.numRockets) > MAX_MISSLE)
+        if ((gGameGlobals.save_data.numRockets + 1) > MAX_MISSLE)
             return true;
         return false;
     }
