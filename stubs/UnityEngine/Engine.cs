@@ -18,7 +18,7 @@ namespace UnityEngine
 		internal static readonly List<Component> pendingAwake = new List<Component>();
 		static readonly List<Object> pendingDestroy = new List<Object>();
 		static string pendingLevel;
-		static readonly HashSet<long> touching = new HashSet<long>();
+		static readonly Dictionary<long, (Collider, Collider)> touching = new Dictionary<long, (Collider, Collider)>();
 		static readonly Dictionary<(Type, string, int), MethodInfo> messageCache = new Dictionary<(Type, string, int), MethodInfo>();
 
 		internal static void Reset()
@@ -57,6 +57,8 @@ namespace UnityEngine
 		internal static object Send(Component c, string message, params object[] args)
 		{
 			MethodInfo m = FindMessage(c.GetType(), message, args.Length);
+			// As in Unity, a message may be declared without its argument (e.g. OnLevelWasLoaded()).
+			if (m == null && args.Length > 0 && (m = FindMessage(c.GetType(), message, 0)) != null) args = new object[0];
 			if (m == null) return null;
 			try { return m.Invoke(c, args.Length == 0 ? null : args); }
 			catch (TargetInvocationException e) { Host.ReportException(e.InnerException ?? e, c, message); }
@@ -184,14 +186,15 @@ namespace UnityEngine
 				}
 		}
 
-		// ---- triggers: enabled colliders overlapping in x/y, one of them a trigger ----
+		// ---- triggers: enabled colliders overlapping in x/y, one of them a trigger; OnTriggerExit when two
+		// that still take part move apart ----
 		static void Triggers()
 		{
 			List<Collider> colliders = new List<Collider>();
 			foreach (GameObject go in objects)
 				if (Live(go) && go.activeInHierarchy)
 					foreach (Component c in go.components) if (c is Collider col && col.enabled && !col.destroyed) colliders.Add(col);
-			HashSet<long> now = new HashSet<long>();
+			Dictionary<long, (Collider, Collider)> now = new Dictionary<long, (Collider, Collider)>();
 			List<(Collider, Collider)> entered = new List<(Collider, Collider)>();
 			for (int i = 0; i < colliders.Count; i++)
 				for (int j = i + 1; j < colliders.Count; j++)
@@ -203,17 +206,23 @@ namespace UnityEngine
 					float r = a.WorldRadius + b.WorldRadius;
 					if (d.x * d.x + d.y * d.y >= r * r) continue;
 					long key = PairKey(a, b);
-					now.Add(key);
-					if (!touching.Contains(key)) entered.Add((a, b));
+					now[key] = (a, b);
+					if (!touching.ContainsKey(key)) entered.Add((a, b));
 				}
-			List<long> left = new List<long>();
-			foreach (long k in touching) if (!now.Contains(k)) left.Add(k);
+			List<(Collider, Collider)> left = new List<(Collider, Collider)>();
+			foreach (var pair in touching)
+				if (!now.ContainsKey(pair.Key) && colliders.Contains(pair.Value.Item1) && colliders.Contains(pair.Value.Item2)) left.Add(pair.Value);
 			touching.Clear();
-			foreach (long k in now) touching.Add(k);
+			foreach (var pair in now) touching.Add(pair.Key, pair.Value);
 			foreach (var (a, b) in entered)
 			{
 				SendAll(a.gameObject, "OnTriggerEnter", b);
 				SendAll(b.gameObject, "OnTriggerEnter", a);
+			}
+			foreach (var (a, b) in left)
+			{
+				SendAll(a.gameObject, "OnTriggerExit", b);
+				SendAll(b.gameObject, "OnTriggerExit", a);
 			}
 		}
 

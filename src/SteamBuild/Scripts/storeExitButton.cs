@@ -125,6 +125,7 @@ public class storeExitButton : MonoBehaviour {
 						EgghouseGame.eggLevelData.numPines		= gameGlobals.save_data.numPines;
 						EgghouseGame.eggLevelData.numMilk		= gameGlobals.save_data.numMilk;
 						EgghouseGame.eggLevelData.numRattle		= gameGlobals.save_data.numRattle;
+						EgghouseGame.eggLevelData.numHoney		= gameGlobals.save_data.numHoney;
 						EgghouseGame.eggLevelData.hasBook		= gameGlobals.save_data.hasBook;
 						EgghouseGame.eggLevelData.hasShower		= gameGlobals.save_data.hasShower;
 						EgghouseGame.eggLevelData.money			= gameGlobals.GetEarnings();						

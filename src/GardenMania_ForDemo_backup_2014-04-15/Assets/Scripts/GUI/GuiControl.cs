@@ -443,6 +443,37 @@ public class GuiControl : MonoBehaviour {
 		StopCoroutine("DelayLoadBubbleShopPanel");
 	}
 
+	// the egg house's ShopButton: the creature store over the paused egg house (left by storeExitButton btnType 3)
+	public void EgghouseStoreActivate() {
+		GameObject cameraObject = GameObject.FindWithTag ("MainCamera");
+		EgghouseGame cameraScript = cameraObject.GetComponent<EgghouseGame> ();
+		if (!cameraScript.canClickEgghouseMenuButton())
+			return;
+		cameraScript.SaveAllEgghouseProgress ();
+		cameraScript.PauseGame (true);
+
+		ScreenFade fadeScript = ScreenFade.instance;
+		fadeScript.SetScreenDepth (new Vector3 (0.0f, 0.0f, -9.0f));
+		fadeScript.FadeOut ();
+
+		EgghouseMenu gMenu = EgghouseMenu.instance;
+		gMenu.DismissCurrentPanel ();
+
+		StartCoroutine ("DelayLoadCreatureShopPanel");
+	}
+
+	IEnumerator DelayLoadCreatureShopPanel() {
+		yield return new WaitForSeconds(1.0f);
+
+		StoreData gStoreData = StoreData.instance;
+		gStoreData.ActivatePanel (StoreData.StoreType.Creature);
+
+		ScreenFade fadeScript = ScreenFade.instance;
+		fadeScript.FadeIn();
+
+		StopCoroutine("DelayLoadCreatureShopPanel");
+	}
+
 	//
 	public void gameStoreSushi() {
 		StoreData gStore = StoreData.instance;
