@@ -43,6 +43,8 @@ public class SpriteText : MonoBehaviour, IHostLook
 	{
 		Renderer r = gameObject.GetComponent<Renderer>();
 		if (r == null || !r.enabled || !gameObject.activeInHierarchy || color.a <= 0.01f) return null;
+		Vector3 s = transform.lossyScale;
+		if (s.x == 0f || s.y == 0f) return null;	// scaled to nothing (a panel shrunk away), as SpriteRoot.IsShown
 		string shown = Regex.Replace(Text, @"\[#[0-9A-Fa-f]{6}([0-9A-Fa-f]{2})?\]", "").Replace("\r", "").Replace("\n", "\\n");
 		if (shown.Trim().Length == 0) return null;
 		return "\"" + shown + "\"";

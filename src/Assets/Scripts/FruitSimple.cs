@@ -249,7 +249,7 @@ public class FruitSimple : BaseMoveObject {
 			if( GardenCamera.levelData.bubbleLevel >= 9 && GardenCamera.myGameStage >= GardenCamera.STAGE.WAVE_ROCKBEE) Player.Chained = 0;
 			return;
 		}
-		if( GardenCamera.myGameStage > GardenCamera.STAGE.WAVE_WEB ) return;
+		if( GardenCamera.myGameStage > GardenCamera.STAGE.CLEANSCREEN ) return;
 		
 		GameClock myClock = GameClock.instance;
 		if( myFruitStage == STAGE.INVISIBLE ) {

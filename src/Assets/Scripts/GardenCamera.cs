@@ -521,7 +521,7 @@ public class GardenCamera : MonoBehaviour
 		foreach( leafGift leafy in leaves ) leafy.ResumeLeafGift();
 		
 		Powerup[] all_powerups = (Powerup[])FindObjectsOfType(typeof(Powerup));
-		foreach( Powerup agift in all_powerups ) agift.PausePowerup();
+		foreach( Powerup agift in all_powerups ) agift.ResumePowerup();
 		
 		Web[] webs = (Web[])FindObjectsOfType(typeof(Web));
 		foreach( Web web in webs ) web.ResumeWeb();
