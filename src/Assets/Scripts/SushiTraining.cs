@@ -1217,7 +1217,7 @@ public class SushiTraining : MonoBehaviour {
         bool initialised = false;
 
         if ((manager.getChefCount() > 0) &&
-            (manager.getChef(0).GetState() == SushiChef.ChefState.working) &&
+            (manager.getChef(0).GetState() == SushiChef.ChefState.idle) &&
             //if chef on food fountain just after pickup food
             (manager.getChef(0).GetPreviousState() == SushiChef.ChefState.working))
         {
@@ -1242,7 +1242,7 @@ public class SushiTraining : MonoBehaviour {
         SushiTrainingMenus train_menu = SushiTrainingMenus.instance;
         bool processed_training = false;
 
-        if ((manager.getChef(0).GetState() == SushiChef.ChefState.working) && (manager.getChef(0).GetPreviousState() == SushiChef.ChefState.picking))
+        if ((manager.getChef(0).GetState() == SushiChef.ChefState.idle) && (manager.getChef(0).GetPreviousState() == SushiChef.ChefState.picking))
         {
             train_menu.DeActivatePanel(def.display_name);
             processed_training = true;
@@ -1532,7 +1532,7 @@ public class SushiTraining : MonoBehaviour {
             SushiManager.FOODDEF active_item = store.getSushiSideItem(i);
 
             if ((franny.left_hand == null || franny.right_hand == null) && 
-                (franny.GetState() == SushiChef.ChefState.working) &&
+                (franny.GetState() == SushiChef.ChefState.idle) &&
                 (active_item.servings == 0))
             {
                 train_menu.ActivatePanel(def.display_name, def.input);
@@ -1618,7 +1618,7 @@ public class SushiTraining : MonoBehaviour {
 
                 if ((manager.getChef(0).left_hand == null) &&
                     (manager.getChef(0).right_hand == null) &&
-                    (manager.getChef(0).GetState() == SushiChef.ChefState.working) &&
+                    (manager.getChef(0).GetState() == SushiChef.ChefState.idle) &&
                     (manager.getChef(0).getScheduleCount() == 0) &&
                     (active_item.servings == 0))
                 {
@@ -1966,7 +1966,7 @@ public class SushiTraining : MonoBehaviour {
 
         bool initialised = false;
 
-        if (manager.getChef(1).GetState() == SushiChef.ChefState.working)
+        if (manager.getChef(1).GetState() == SushiChef.ChefState.idle)
         {
 
             train_menu.ActivatePanel(def.display_name, def.input);
@@ -2260,7 +2260,7 @@ public class SushiTraining : MonoBehaviour {
         bool initialised = false;
 
         if ((manager.getChefCount() > 0) &&
-            (manager.getChef(0).GetState() == SushiChef.ChefState.working) &&
+            (manager.getChef(0).GetState() == SushiChef.ChefState.idle) &&
             //if chef on food fountain just after pickup food
             (manager.getChef(0).GetPreviousState() == SushiChef.ChefState.working))
         {
@@ -2293,7 +2293,7 @@ public class SushiTraining : MonoBehaviour {
         SushiTrainingMenus train_menu = SushiTrainingMenus.instance;
         bool processed_training = false;
 
-        if ((manager.getChef(1).GetState() == SushiChef.ChefState.working) && 
+        if ((manager.getChef(1).GetState() == SushiChef.ChefState.idle) && 
             (manager.getChef(1).GetPreviousState() == SushiChef.ChefState.picking))
         {
             train_menu.DeActivatePanel(def.display_name);
@@ -2437,7 +2437,7 @@ public class SushiTraining : MonoBehaviour {
 
             if ((temp_customer.Get_mAction() == SushiCustomer.CustomerAction.takeorder) &&
                 (temp_customer.GetShoppingItem(0).topping != string.Empty) &&
-                (manager.getChef(0).GetState() == SushiChef.ChefState.working))
+                (manager.getChef(0).GetState() == SushiChef.ChefState.idle))
             {
                 if ((manager.getChef(1).left_hand == null) || (manager.getChef(1).right_hand == null))
                 {
@@ -2503,7 +2503,7 @@ public class SushiTraining : MonoBehaviour {
         bool initialised = false;
 
         if ((manager.getChefCount() > 0) &&
-            (manager.getChef(0).GetState() == SushiChef.ChefState.working) &&
+            (manager.getChef(0).GetState() == SushiChef.ChefState.idle) &&
             //if chef on food fountain just after pickup food
             (manager.getChef(0).GetPreviousState() == SushiChef.ChefState.working))
         {
@@ -2536,7 +2536,7 @@ public class SushiTraining : MonoBehaviour {
         SushiTrainingMenus train_menu = SushiTrainingMenus.instance;
         bool processed_training = false;
 
-        if ((manager.getChef(1).GetState() == SushiChef.ChefState.working) && (manager.getChef(1).GetPreviousState() == SushiChef.ChefState.picking))
+        if ((manager.getChef(1).GetState() == SushiChef.ChefState.idle) && (manager.getChef(1).GetPreviousState() == SushiChef.ChefState.picking))
         {
             if ((manager.getChef(1).left_hand != null && manager.getChef(1).left_hand.name == instance.GetTrainingCustomer().GetShoppingItem(0).basedish) ||
                 (manager.getChef(1).right_hand != null && manager.getChef(1).right_hand.name == instance.GetTrainingCustomer().GetShoppingItem(0).basedish))
@@ -2587,7 +2587,7 @@ public class SushiTraining : MonoBehaviour {
         SushiTrainingMenus train_menu = SushiTrainingMenus.instance;
         bool processed_training = false;
 
-        if ((manager.getChef(1).GetState() == SushiChef.ChefState.working) && (manager.getChef(1).GetPreviousState() == SushiChef.ChefState.pickup_food))
+        if ((manager.getChef(1).GetState() == SushiChef.ChefState.idle) && (manager.getChef(1).GetPreviousState() == SushiChef.ChefState.pickup_food))
         {
             if ((manager.getChef(1).left_hand_extra != null && manager.getChef(1).left_hand_extra.name == instance.GetTrainingCustomer().GetShoppingItem(0).topping) ||
                 (manager.getChef(1).right_hand_extra != null && manager.getChef(1).right_hand_extra.name == instance.GetTrainingCustomer().GetShoppingItem(0).topping))
@@ -3266,7 +3266,7 @@ public class SushiTraining : MonoBehaviour {
         SushiTrainingMenus train_menu = SushiTrainingMenus.instance;
         bool processed_training = false;
 
-        if ((manager.getChef(1).GetState() == SushiChef.ChefState.working) && (manager.getChef(1).GetPreviousState() == SushiChef.ChefState.picking))
+        if ((manager.getChef(1).GetState() == SushiChef.ChefState.idle) && (manager.getChef(1).GetPreviousState() == SushiChef.ChefState.picking))
         {
             train_menu.DeActivatePanel(def.display_name);
             processed_training = true;
@@ -3283,7 +3283,7 @@ public class SushiTraining : MonoBehaviour {
 
         bool initialised = false;
 
-        if ((manager.getChef(1).GetState() == SushiChef.ChefState.working) && (manager.getChef(1).GetPreviousState() == SushiChef.ChefState.picking))
+        if ((manager.getChef(1).GetState() == SushiChef.ChefState.idle) && (manager.getChef(1).GetPreviousState() == SushiChef.ChefState.picking))
         {
             train_menu.ActivatePanel(def.display_name, def.input);
 
@@ -3319,7 +3319,7 @@ public class SushiTraining : MonoBehaviour {
 
         process = instance.GetTrainingProcess();
 
-        if ((manager.getChef(1).GetState() == SushiChef.ChefState.working) && (manager.getChef(1).GetPreviousState() == SushiChef.ChefState.processing) && process.ProcessorInUse() && process.ProcessorFinished())
+        if ((manager.getChef(1).GetState() == SushiChef.ChefState.idle) && (manager.getChef(1).GetPreviousState() == SushiChef.ChefState.processing) && process.ProcessorInUse() && process.ProcessorFinished())
         {
             instance.SetTrainingCustomer(null);
             train_menu.DeActivatePanel(def.display_name);
@@ -3351,7 +3351,7 @@ public class SushiTraining : MonoBehaviour {
             if ((temp_customer.Get_mAction() == SushiCustomer.CustomerAction.takeorder) &&
                 (temp_customer.GetShoppingItem(0).basedish != "Donuts") &&
                 (temp_customer.GetShoppingItem(0).process != 0) &&
-                (manager.getChef(1).GetState() == SushiChef.ChefState.working))
+                (manager.getChef(1).GetState() == SushiChef.ChefState.idle))
             {
                 if ((manager.getChef(1).left_hand == null) || (manager.getChef(1).right_hand == null))
                 {
@@ -3415,7 +3415,7 @@ public class SushiTraining : MonoBehaviour {
         bool initialised = false;
 
         if ((manager.getChefCount() > 0) &&
-            (manager.getChef(0).GetState() == SushiChef.ChefState.working) &&
+            (manager.getChef(0).GetState() == SushiChef.ChefState.idle) &&
             //if chef on food fountain just after pickup food
             (manager.getChef(0).GetPreviousState() == SushiChef.ChefState.working))
         {
@@ -3448,7 +3448,7 @@ public class SushiTraining : MonoBehaviour {
         SushiTrainingMenus train_menu = SushiTrainingMenus.instance;
         bool processed_training = false;
 
-        if ((manager.getChef(1).GetState() == SushiChef.ChefState.working) && (manager.getChef(1).GetPreviousState() == SushiChef.ChefState.picking))
+        if ((manager.getChef(1).GetState() == SushiChef.ChefState.idle) && (manager.getChef(1).GetPreviousState() == SushiChef.ChefState.picking))
         {
 
             train_menu.DeActivatePanel(def.display_name);
@@ -3500,7 +3500,7 @@ public class SushiTraining : MonoBehaviour {
 
         process = instance.GetTrainingProcess();
 
-        if ((manager.getChef(1).GetState() == SushiChef.ChefState.working) && (manager.getChef(1).GetPreviousState() == SushiChef.ChefState.processing) && process.ProcessorInUse() && process.ProcessorFinished())
+        if ((manager.getChef(1).GetState() == SushiChef.ChefState.idle) && (manager.getChef(1).GetPreviousState() == SushiChef.ChefState.processing) && process.ProcessorInUse() && process.ProcessorFinished())
         {
 
             train_menu.DeActivatePanel(def.display_name);
