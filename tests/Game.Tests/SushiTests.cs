@@ -299,4 +299,17 @@ public class SushiTests
 			Assert.Contains("<sushi_rice>2</sushi_rice>", play.Profile("Ann"));
 		}
 	}
+
+	// Job 10: the charms won by quests show on the calendar; the one the player picks is the active charm.
+	[Fact]
+	public void PickingACharmOnTheCalendarMakesItTheActiveCharm()
+	{
+		using (Play play = Restaurant("btnSushi", data => { data.hasChest = true; data.numSpecials = new[] { 1, 1, 1, 1 }; }))
+		{
+			Until(play, "QuestSymbol", "QuestItemCount(Clone) \"1\"", 600);
+			Assert.Equal("", GameGlobals.instance.GetActiveCharm());
+			play.Do("click QuestSymbol/SushiQuestItem(Clone)", "run 30");
+			Assert.Contains(GameGlobals.instance.GetActiveCharm(), new[] { "Blue", "Green", "Red", "Yellow" });
+		}
+	}
 }
