@@ -29,7 +29,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 5f;
-		public bool orthographic = true;
 		public float depth;
 		public int cullingMask = -1;
 		public Color backgroundColor = Color.black;

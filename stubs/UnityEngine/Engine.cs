@@ -340,7 +340,9 @@ namespace UnityEngine
 			for (Type t = from.GetType(); t != null && t != typeof(Object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
+#pragma warning disable SYSLIB0050 // [NonSerialized] marks the engine's own bookkeeping, as Unity's serializer reads it
 					if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsInitOnly || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+#pragma warning restore SYSLIB0050
 					bool copy = f.IsPublic || f.IsDefined(typeof(SerializeField), false) || standIns.Contains(t.Assembly.GetName().Name);
 					if (!copy) continue;
 					f.SetValue(to, Remap(f.GetValue(from), map));

@@ -41,7 +41,7 @@ namespace UnityEngine
 			Engine.Reset();
 			Errors.Clear();
 			QuitRequested = false;
-			Time.time = 0f; Time.timeScale = 1f; Time.frameCount = 0; Time.realtimeSinceStartup = 0f;
+			Time.time = 0f; Time.timeScale = 1f; Time.frameCount = 0;
 			Input.mousePosition = Vector3.zero; Input.held = Input.down = Input.up = false; Input.inputString = "";
 			wantHeld = false; nextInput = "";
 			Screen.width = 1024; Screen.height = 768; Screen.fullScreen = false; Screen.showCursor = true;
@@ -72,7 +72,6 @@ namespace UnityEngine
 			nextInput = "";
 			Engine.Frame();
 			Time.time += Time.deltaTime;
-			Time.realtimeSinceStartup += Time.FrameLength;
 			Time.frameCount++;
 		}
 

@@ -209,10 +209,9 @@ namespace UnityEngine
 	public static class Random
 	{
 		static System.Random rng = new System.Random(12345);
-		public static void InitState(int seed) { rng = new System.Random(seed); }
+		internal static void InitState(int seed) { rng = new System.Random(seed); }
 		// Unity: the int form excludes max (unless min == max), the float form includes it.
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
 		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
-		public static float value { get { return (float)rng.NextDouble(); } }
 	}
 }

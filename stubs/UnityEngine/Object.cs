@@ -37,7 +37,6 @@ namespace UnityEngine
 		public static Object Instantiate(Object original) { return Engine.Clone(original, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Clone(original, position, rotation); }
 		public static Object[] FindObjectsOfType(Type type) { return Engine.FindObjectsOfType(type); }
-		public static Object FindObjectOfType(Type type) { Object[] all = Engine.FindObjectsOfType(type); return all.Length > 0 ? all[0] : null; }
 	}
 
 	public sealed class GameObject : Object
@@ -250,14 +249,12 @@ namespace UnityEngine
 		{
 			position = position + (relativeTo == Space.Self ? rotation * translation : translation);
 		}
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 		public void Rotate(float x, float y, float z, Space relativeTo)
 		{
 			Quaternion q = Quaternion.Euler(x, y, z);
 			if (relativeTo == Space.Self) localRotation = localRotation * q;
 			else rotation = q * rotation;
 		}
-		public void Rotate(float x, float y, float z) { Rotate(x, y, z, Space.Self); }
 	}
 
 	public class Behaviour : Component

@@ -10,7 +10,6 @@ namespace UnityEngine
 		public static float timeScale = 1f;
 		public static float time { get; internal set; }
 		public static float deltaTime { get { return FrameLength * timeScale; } }
-		public static float realtimeSinceStartup { get; internal set; }
 		public static int frameCount { get; internal set; }
 	}
 
@@ -42,7 +41,6 @@ namespace UnityEngine
 		{
 			width = w; height = h; fullScreen = full;
 		}
-		public static void SetResolution(int w, int h, bool full) { SetResolution(w, h, full, 0); }
 	}
 
 	public static class Application
@@ -65,8 +63,7 @@ namespace UnityEngine
 
 	public static class QualitySettings
 	{
-		public static int level { get; private set; }
+		static int level;
 		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { level = index; }
-		public static void SetQualityLevel(int index) { level = index; }
 	}
 }
