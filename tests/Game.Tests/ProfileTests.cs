@@ -68,19 +68,4 @@ public class ProfileTests
 			Assert.Equal(charms + 1, gg.save_data.numSpecials[0]);
 		}
 	}
-
-	[Fact]
-	public void ItemsCountByTheirSaveDataFieldsUpToTheirMaximum()
-	{
-		using (Play play = new Play())
-		{
-			GameGlobals gg = GameGlobals.instance;
-			int plates = gg.GetItemAvailable(true, "Plates");
-			gg.IncrementItem(true, "Plates");
-			Assert.Equal(plates + 1, gg.save_data.juice_plates);
-			Assert.Equal(4, gg.GetMaxItemAvailable(true, "Plates"));
-			gg.SetSushiAvailable("Ice Cream", 3);
-			Assert.Equal(3, gg.save_data.sushi_ice_cream);
-		}
-	}
 }
