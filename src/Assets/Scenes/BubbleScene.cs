@@ -1,5 +1,6 @@
 using System.Reflection;
 using UnityEngine;
+using static Scenes;
 
 // Level Bubble: the fruit garden day (GardenCamera, the cart, the calendar, the stores).
 // Holds only what the code looks up or reads (jobs.md section 3 "Bubble"), with blank placeholder art.
@@ -545,21 +546,7 @@ public static class BubbleScene {
 		return prefab;
 	}
 
-	// ---- building blocks ----
-	static GameObject Obj(string name, GameObject parent, float x, float y, float z) {
-		GameObject go = new GameObject(name);
-		if (parent != null) go.transform.parent = parent.transform;
-		go.transform.localPosition = new Vector3(x, y, z);
-		return go;
-	}
-
-	static T Sprite<T>(GameObject go, float w, float h) where T : SpriteRoot {
-		T sprite = go.AddComponent<T>();
-		sprite.width = w;
-		sprite.height = h;
-		return sprite;
-	}
-
+	// ---- building blocks (the others are in Scenes) ----
 	static void Trigger(GameObject go, float radius) {
 		SphereCollider c = go.AddComponent<SphereCollider>();
 		c.radius = radius;
@@ -571,29 +558,6 @@ public static class BubbleScene {
 		look.what = what;
 		look.anim = anim;
 		look.where = where;
-	}
-
-	static UIButton Button(string name, GameObject parent, float x, float y, float z, float w, float h, MonoBehaviour target, string method) {
-		UIButton b = Sprite<UIButton>(Obj(name, parent, x, y, z), w, h);
-		b.scriptWithMethodToInvoke = target;
-		b.methodToInvoke = method;
-		return b;
-	}
-
-	static UIBtnChangePanel ChangePanelButton(string name, GameObject parent, float x, float y, float z, float w, float h,
-	                                          UIPanelManager mgr, string panel, MonoBehaviour target, string method) {
-		UIBtnChangePanel b = Sprite<UIBtnChangePanel>(Obj(name, parent, x, y, z), w, h);
-		b.panelManager = mgr;
-		b.panel = panel;
-		b.scriptWithMethodToInvoke = target;
-		b.methodToInvoke = method;
-		return b;
-	}
-
-	static SpriteText Text(string name, GameObject parent, float x, float y, float z, string text) {
-		SpriteText t = Obj(name, parent, x, y, z).AddComponent<SpriteText>();
-		t.text = text;
-		return t;
 	}
 }
 

@@ -1,5 +1,6 @@
 using System.Reflection;
 using UnityEngine;
+using static Scenes;
 
 // Level Egghouse: the egg house (pet care, selling, graduation, the creature store).
 // Holds only what the code looks up or reads (jobs.md section 3 "Egghouse", StoreData's hierarchy as in
@@ -270,44 +271,6 @@ public static class EgghouseScene {
 			Sprite<UIListItem>(prefab, 2f, 0.6f);
 		}
 		return prefab;
-	}
-
-	// ---- building blocks ----
-	static GameObject Obj(string name, GameObject parent, float x, float y, float z) {
-		GameObject go = new GameObject(name);
-		if (parent != null) go.transform.parent = parent.transform;
-		go.transform.localPosition = new Vector3(x, y, z);
-		return go;
-	}
-
-	static T Sprite<T>(GameObject go, float w, float h) where T : SpriteRoot {
-		T sprite = go.AddComponent<T>();
-		sprite.width = w;
-		sprite.height = h;
-		return sprite;
-	}
-
-	static UIButton Button(string name, GameObject parent, float x, float y, float z, float w, float h, MonoBehaviour target, string method) {
-		UIButton b = Sprite<UIButton>(Obj(name, parent, x, y, z), w, h);
-		b.scriptWithMethodToInvoke = target;
-		b.methodToInvoke = method;
-		return b;
-	}
-
-	static UIBtnChangePanel ChangePanelButton(string name, GameObject parent, float x, float y, float z, float w, float h,
-	                                          UIPanelManager mgr, string panel, MonoBehaviour target, string method) {
-		UIBtnChangePanel b = Sprite<UIBtnChangePanel>(Obj(name, parent, x, y, z), w, h);
-		b.panelManager = mgr;
-		b.panel = panel;
-		b.scriptWithMethodToInvoke = target;
-		b.methodToInvoke = method;
-		return b;
-	}
-
-	static SpriteText Text(string name, GameObject parent, float x, float y, float z, string text) {
-		SpriteText t = Obj(name, parent, x, y, z).AddComponent<SpriteText>();
-		t.text = text;
-		return t;
 	}
 }
 

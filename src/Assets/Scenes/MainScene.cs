@@ -1,4 +1,5 @@
 using UnityEngine;
+using static Scenes;
 
 // Level Main: the town map with its title, profile, option, credits, story and fountain panels.
 // Holds only what the code looks up or reads (jobs.md section 3 "Main"), with blank placeholder art.
@@ -387,44 +388,6 @@ public static class MainScene {
 		GameObject arrow = Obj("Arrow", panel, 0f, 0f, -6f);
 		Sprite<PackedSprite>(arrow, 0.8f, 0.5f).renderer.enabled = false;
 		arrow.AddComponent<SushiArrow>();
-	}
-
-	// ---- building blocks ----
-	static GameObject Obj(string name, GameObject parent, float x, float y, float z) {
-		GameObject go = new GameObject(name);
-		if (parent != null) go.transform.parent = parent.transform;
-		go.transform.localPosition = new Vector3(x, y, z);
-		return go;
-	}
-
-	static T Sprite<T>(GameObject go, float w, float h) where T : SpriteRoot {
-		T sprite = go.AddComponent<T>();
-		sprite.width = w;
-		sprite.height = h;
-		return sprite;
-	}
-
-	static UIButton Button(string name, GameObject parent, float x, float y, float z, float w, float h, MonoBehaviour target, string method) {
-		UIButton b = Sprite<UIButton>(Obj(name, parent, x, y, z), w, h);
-		b.scriptWithMethodToInvoke = target;
-		b.methodToInvoke = method;
-		return b;
-	}
-
-	static UIBtnChangePanel ChangePanelButton(string name, GameObject parent, float x, float y, float z, float w, float h,
-	                                          UIPanelManager mgr, string panel, MonoBehaviour target, string method) {
-		UIBtnChangePanel b = Sprite<UIBtnChangePanel>(Obj(name, parent, x, y, z), w, h);
-		b.panelManager = mgr;
-		b.panel = panel;
-		b.scriptWithMethodToInvoke = target;
-		b.methodToInvoke = method;
-		return b;
-	}
-
-	static SpriteText Text(string name, GameObject parent, float x, float y, float z, string text) {
-		SpriteText t = Obj(name, parent, x, y, z).AddComponent<SpriteText>();
-		t.text = text;
-		return t;
 	}
 }
 

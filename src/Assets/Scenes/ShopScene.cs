@@ -1,4 +1,5 @@
 using UnityEngine;
+using static Scenes;
 
 // Level Shop: the general store (StoreData's Sushi, Juice, Bubble and Creature tabs).
 // Holds only what the code looks up or reads (jobs.md section 3 "Shop"), with blank placeholder art.
@@ -98,26 +99,12 @@ public static class ShopScene {
 	}
 
 	// ---- building blocks ----
-	static GameObject Obj(string name, GameObject parent, float x, float y, float z) {
-		GameObject go = new GameObject(name);
-		if (parent != null) go.transform.parent = parent.transform;
-		go.transform.localPosition = new Vector3(x, y, z);
-		return go;
-	}
-
 	// A part of the store: placed in world units, its scale undoing the store's.
 	static GameObject Part(string name, GameObject store, float x, float y, float z) {
 		GameObject go = Obj(name, store, x / StoreScale, y / StoreScale, z / StoreScale);
 		float s = 1f / StoreScale;
 		go.transform.localScale = new Vector3(s, s, s);
 		return go;
-	}
-
-	static T Sprite<T>(GameObject go, float w, float h) where T : SpriteRoot {
-		T sprite = go.AddComponent<T>();
-		sprite.width = w;
-		sprite.height = h;
-		return sprite;
 	}
 
 	static UIButton Button(GameObject go, float w, float h, MonoBehaviour target, string method) {

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using static Scenes;
 
 // Levels Sushi and Juice: the restaurant day (one script set; SushiInfo.JuiceGameActive tells them apart).
 // Holds only what the code looks up or reads (jobs.md section 3 "Sushi and Juice"), with blank placeholder art.
@@ -622,18 +623,9 @@ public static class SushiScene {
 
 	// ---- building blocks ----
 	static GameObject Obj(string name, GameObject parent, float x, float y, float z) {
-		GameObject go = new GameObject(name);
-		if (parent != null) go.transform.parent = parent.transform;
-		go.transform.localPosition = new Vector3(x, y, z);
+		GameObject go = Scenes.Obj(name, parent, x, y, z);
 		go.transform.localScale = Vector3.one;	// as in a scene file: local units under a scaled parent (the store)
 		return go;
-	}
-
-	static T Sprite<T>(GameObject go, float w, float h) where T : SpriteRoot {
-		T sprite = go.AddComponent<T>();
-		sprite.width = w;
-		sprite.height = h;
-		return sprite;
 	}
 
 	static UIButton Button(string name, GameObject parent, float x, float y, float z, float w, float h, MonoBehaviour target, string method) {
