@@ -201,10 +201,20 @@ public class BubbleTests
 			Assert.Single(Sprites(look).FindAll(s => s.path == "Bubble(Clone)"));
 			Assert.DoesNotContain("MenuButton", look);
 
+			// A missed shot (straight up) leaves the tutorial up and brings a new bubble
+			Seen missed = Sprites(look).Find(s => s.path == "Bubble(Clone)");
+			Shoot(play, missed, new Seen { x = missed.x, y = missed.y + 200 });
+			play.Do("run 20");
+			Assert.True(Sprites(play.Look()).Find(s => s.path == "Bubble(Clone)").y > missed.y + 200);
+			play.Do("run 100");
+			look = play.Look();
+			Assert.Single(Sprites(look).FindAll(s => s.path == "Bubble(Clone)"));
+			Assert.Contains("TutorialPanel/Title \"Aim & Shoot\"", look);
+
 			ShootTheTutorialFlower(play);
 			look = play.Look();
 			Assert.Contains("[apple at", look);
-			Assert.Contains("TutorialPanel/Title \"Aim & Shoot\"", look);
+			Assert.Contains("TutorialPanel/Title \"Pick Fruit\"", look);
 			Assert.Contains("moneyAmount \"0\"", look);
 
 			PickARipeApple(play);
@@ -271,6 +281,39 @@ public class BubbleTests
 			Assert.DoesNotContain("BtnContinue", play.Look("CalendarIntro"));
 			Assert.Contains("<bubbleLevel>0</bubbleLevel>", play.Profile("Ann"));
 			Assert.Contains("<money>0</money>", play.Profile("Ann"));
+
+			// The day played again starts from $0
+			play.Do("click BtnReplay", "run 180");
+			Assert.Contains("moneyAmount \"0\"", play.Look("moneyAmount"));
+		}
+	}
+
+	[Fact]
+	public void TheGardensLastDayPassedBringsTheCongratulationsOnTheMap()
+	{
+		using (Play play = new Play())
+		{
+			EnterGarden(play, d => d.bubbleLevel = 29);
+			CalendarShows(play, "CalendarIntro/TitleText \"Day  30\"");
+			play.Do("click CalendarIntro/BtnContinue", "run 180");
+			// The day's goals met as a strong player would meet them: earn $1400, frighten 5 rock bees
+			GardenCamera.myLevelMoneyMade = 1400;
+			GardenCamera.myCurLevelDef.bBubbleBonus[0].made_amount = 5;
+			play.Do("run 8000");
+			// The story sends the player back to the town: the outro's only way on is Exit
+			PlayUntil(play, "CalendarOutro/Stamp [day complete]", false);
+			play.Do("run 120", "click BtnExit", "run 400");
+			Assert.Contains("<bubbleLevel>30</bubbleLevel>", play.Profile("Ann"));
+			string look = play.Look("CongratsPanel");
+			Assert.Contains("CongratsPanel/Title \"Last Day!!\"", look);
+			Assert.Contains("You have completed your adventure in the Fruit Garden.", look);
+			Assert.True(GameObject.Find("CFX_Firework_Red").activeSelf);
+			Assert.Contains("Map Panel/btnGarden [button, disabled]", play.Look("Map Panel"));
+
+			play.Do("click CongratsPanel/BtnContinue", "run 120");
+			Assert.Empty(play.Look("CongratsPanel"));
+			Assert.Contains("Map Panel/btnGarden [button]", play.Look("Map Panel"));
+			Assert.Equal(0, GameGlobals.instance.getCompleteCongratsFlag());
 		}
 	}
 

@@ -2415,6 +2415,7 @@ public class GardenCamera : MonoBehaviour
 		
 		if( (passedLevel == true && levelData.bubbleLevel < 30 ) || levelData.bubbleLevel >= 30 ) {
 			levelData.bubbleLevel++;
+			if( passedLevel == true && levelData.bubbleLevel == 30 ) gTownInfo.setCompleteCongratsFlag( 1 );	// the town map's "last day" congratulations
 			gTownInfo.save_data.bubbleLevel = levelData.bubbleLevel;
 			gTownInfo.save_data.money = levelData.money;
 			gTownInfo.save_data.cartHealth = Mathf.Clamp( levelData.cartHealth, 0, BUBBLE_GLOBAL.MAX_CARTHEALTH );

@@ -140,8 +140,9 @@ public class introButton : MonoBehaviour {
 		GameGlobals gameGlobals = GameGlobals.instance;
 
 		if (btnType == BTN_CONTINUE || btnType == BTN_REPLAY) {
-			// Start the day shown on the calendar (a replay is the same day again)
+			// Start the day shown on the calendar (a replay is the same day again), from $0 as the level's start does
 			gMenu.IntroToGameMenu();
+			gardenCam.ResetLevelMoneyAmount();
 			HideTutorialPanel();
 			gardenCam.DisableTutorialArrow();
 
