@@ -19,7 +19,6 @@ public static class Program {
 	}
 
 	static void CreatePersistentObjects() {
-		new GameObject("GameGlobals").AddComponent<GameGlobals>();
 		new GameObject("GameHub").AddComponent<GameHub>();
 		new GameObject("ScreenFade").AddComponent<ScreenFade>();
 		new GameObject("GameClock").AddComponent<GameClock>();
@@ -33,5 +32,7 @@ public static class Program {
 			sound.AddComponent<AudioSource>().loop = field.Name.EndsWith("MusicPrefab");
 			field.SetValue(audio, sound);
 		}
+		// After GameAudio: GameGlobals wakes loading the last profile and hands its volumes to GameAudio.
+		new GameObject("GameGlobals").AddComponent<GameGlobals>();
 	}
 }

@@ -113,15 +113,28 @@ public class MainTests
 			play.Do("click Option Panel/btnBack", "run 60");
 			Assert.NotEqual(0.5f, GameGlobals.instance.GetMusicVolume());
 			Assert.DoesNotContain("<music_volume>0.5</music_volume>", play.Profile("Ann"));
+
+			// After a restart the saved volume is GameAudio's before any slider moves
+			float set = music.volume;
+			play.Restart();
+			play.Do("run 1000", "click btnLoading", "run 60");
+			Assert.Equal(set, GameObject.Find("GeneralMusicPrefab(Clone)").GetComponent<AudioSource>().volume, 4);
 		}
 	}
 
 	[Fact]
-	public void CreditsScrollToTheEndAndCloseByThemselves()
+	public void CreditsCanBeLeftEarlyElseScrollToTheEndAndCloseByThemselves()
 	{
 		using (Play play = new Play())
 		{
 			play.NewProfile("Ann");
+			Assert.DoesNotContain("btnCreditsExit", play.Look());
+			play.Do("click btnCredits", "run 60");
+			Assert.Contains("CreditsScreen/Credits Panel/btnCreditsExit [button]", play.Look("CreditsScreen"));
+			play.Do("click btnCreditsExit", "run 60");
+			Assert.Contains("btnAdventure [button]", play.Look("Title Panel"));
+			Assert.DoesNotContain("btnCreditsExit", play.Look());
+
 			play.Do("click btnCredits", "run 60");
 			Assert.Contains("CreditsScreen/Text", play.Look("CreditsScreen"));
 			play.Do("run 6000");

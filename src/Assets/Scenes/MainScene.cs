@@ -108,7 +108,7 @@ public static class MainScene {
 		// ---- The menus with their own panel managers ----
 		BuildOptionsMenu(gui);
 		BuildProfileMenu(gui);
-		BuildCreditsScreen();
+		BuildCreditsScreen(gui);
 		BuildStoryMenu(gui);
 
 		// Story reward pop-up (StoryLineReward scales it up from nothing)
@@ -165,8 +165,6 @@ public static class MainScene {
 		Button("btnProfile", panel, -1.5f, -3.3f, -1f, 2.2f, 0.7f, gui, "ClickTitleProfile");
 		Button("btnCredits", panel, 1.5f, -3.3f, -1f, 2.2f, 0.7f, gui, "ClickTitleCredits");
 		Button("btnExit", panel, 4.5f, -3.3f, -1f, 2.2f, 0.7f, gui, "ExitTitle");
-		// Leaves the scrolling credits early (they run over this panel; the title buttons are off meanwhile)
-		Button("btnCreditsExit", panel, 0f, -4.4f, -1f, 2.2f, 0.6f, gui, "ExitTitleCredits");
 
 		// Freeplay hint (ShowFreeplayInfo / ShowFreeplayTutorial place and show it)
 		HintBox(panel);
@@ -335,10 +333,14 @@ public static class MainScene {
 	}
 
 	// CreditsScreen: 24 lines (Text0..Text23) that it scrolls up from below the view; in front of the fade.
-	static void BuildCreditsScreen() {
+	// Its "Credits Panel", up while the credits run, holds btnCreditsExit that leaves them early.
+	static void BuildCreditsScreen(GuiControl gui) {
 		GameObject credits = Obj("CreditsScreen", null, 0f, 0f, -9.5f);
 		credits.AddComponent<CreditsScreen>();
 		credits.AddComponent<UIPanelManager>();
+		GameObject panel = Obj("Credits Panel", credits, 0f, 0f, 0f);
+		panel.AddComponent<UIPanel>();
+		Button("btnCreditsExit", panel, 0f, -4.4f, -0.1f, 2.2f, 0.6f, gui, "ExitTitleCredits");
 		for (int i = 0; i < 24; i++) {
 			Text("Text" + i, credits, 0f, -6f, 0f, "").alignment = SpriteText.Alignment_Type.Center;
 		}

@@ -84,6 +84,7 @@ public class CreditsScreen : MonoBehaviour {
 				credit_id[i] = credit_string;
 			}
 		}
+		credits_manager.BringIn("Credits Panel", UIPanelManager.MENU_DIRECTION.Forwards);
 		credits_active = true;
 	}
 
@@ -93,6 +94,7 @@ public class CreditsScreen : MonoBehaviour {
 		fader.SetScreenDepth(new Vector3(0f, 0f, -9f));
 		fader.FadeIn(1f, 0f);
 		GuiControl.instance.LeaveTitleCredits();
+		credits_manager.Dismiss(UIPanelManager.MENU_DIRECTION.Backwards);
 		credits_active = false;
 	}
 }

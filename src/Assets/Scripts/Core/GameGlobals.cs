@@ -265,7 +265,7 @@ public class GameGlobals : MonoBehaviour {
 		File.WriteAllText(DefaultProfileFile(), Path.GetFileNameWithoutExtension(current_profile));
 	}
 
-	// Reads the current profile; without one the game runs on a new profile's data
+	// Reads the current profile (without one the game runs on a new profile's data) and hands its volumes to GameAudio
 	public void LoadGameData() {
 		if (current_profile == string.Empty) {
 			save_data = NewSaveData(string.Empty);
@@ -275,6 +275,8 @@ public class GameGlobals : MonoBehaviour {
 			}
 		}
 		currentStoryLine.SetupStoryLine(save_data.curTaskId);
+		GameAudio.instance.ChangeSoundVolume(save_data.sfx_volume);
+		GameAudio.instance.ChangeMusicVolume(save_data.music_volume);
 	}
 
 	public void SaveGameData() {
