@@ -289,13 +289,23 @@ public class BubbleTests
 	}
 
 	[Fact]
-	public void TheGardensLastDayPassedBringsTheCongratulationsOnTheMap()
+	public void TheGardensLastDayTakesOwnedBucketsAndPassedBringsTheCongratulationsOnTheMap()
 	{
 		using (Play play = new Play())
 		{
-			EnterGarden(play, d => d.bubbleLevel = 29);
+			EnterGarden(play, d => { d.bubbleLevel = 29; d.numBuckets = 3; });
 			CalendarShows(play, "CalendarIntro/TitleText \"Day  30\"");
-			play.Do("click CalendarIntro/BtnContinue", "run 180");
+			// A day without a tutorial: the buckets the player owns refill the tank once it is not full
+			play.Do("click CalendarIntro/BtnContinue", "run 120");
+			Seen bucket = Sprites(play.Look("Gift")).Find(s => s.what == "bucket");
+			Assert.DoesNotContain("Bubble(Clone)", play.Look("Bubble"));
+			ClickAt(play, bucket);
+			Assert.Contains("GiftCount(Clone) \"3\"", play.Look("GiftCount"));
+			play.Do("run 60");
+			int water = Player.Water;
+			ClickAt(play, bucket);
+			Assert.Contains("GiftCount(Clone) \"2\"", play.Look("GiftCount"));
+			Assert.True(Player.Water > water);
 			// The day's goals met as a strong player would meet them: earn $1400, frighten 5 rock bees
 			GardenCamera.myLevelMoneyMade = 1400;
 			GardenCamera.myCurLevelDef.bBubbleBonus[0].made_amount = 5;

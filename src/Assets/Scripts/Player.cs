@@ -263,6 +263,7 @@ public class Player : MonoBehaviour
 		} else {
 			myState = STATE.PLAY;
 			PlayNormalDriveAnim( false );
+			GameObject.FindWithTag("Inventory").GetComponent<GuiInventory>().UpdateAllInventoryStatus();
 		}
 		myLastSpawnTime = GardenCamera.gBubbleTime - BUBBLE_INTERVAL * 0.5f;
 	}
