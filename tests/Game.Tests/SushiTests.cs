@@ -277,6 +277,36 @@ public class SushiTests
 		}
 	}
 
+	// The last day of the restaurant: the story sends the player back to the town, so the outro's only way on
+	// is Exit; the day is saved and the town map congratulates.
+	[Fact]
+	public void TheRestaurantsLastDayPassedLeavesThroughExitToTheCongratulationsOnTheMap()
+	{
+		using (Play play = Restaurant("btnSushi", d => { d.curTaskId = 12; d.sushi_level_number = 29; StoreStepsDone(d, 48); }))
+		{
+			Until(play, "CalendarIntro/TitleText", "Last Day", 300);
+			Until(play, "BtnContinue", "[button]", 300);
+			play.Do("click BtnContinue", "run 10");
+			// The day played as a strong player plays it: every customer served, $1600 earned
+			SushiLevelDef.instance.UpdateStatus(SushiInit.instance.GetCurrentLevel(), "Earnings", 1600);
+			GlobalData.instance.setDayTime(1);
+			Until(play, "StoryLineReward/GiftText", "all of the Fountain Pieces in the Sushi Restaurant", 900);
+			play.Do("run 90", "click StoryLineReward/GiftButton");
+			string outro = Until(play, "CalendarOutro", "Customers Left", 9000);
+			Assert.Contains("Earned $1600  ***PASSED***", outro);
+			Assert.Contains("0 Customers Left  ***PASSED***", outro);
+			Until(play, "BtnExit", "[button]", 900);
+			Assert.Contains("outroContinue [button, disabled]", play.Look("outroContinue"));
+			play.Do("click BtnExit", "run 400");
+
+			Assert.Equal("Main", Application.loadedLevelName);
+			Assert.Contains("<sushi_level_number>30</sushi_level_number>", play.Profile("Ann"));
+			string look = play.Look("CongratsPanel");
+			Assert.Contains("CongratsPanel/Title \"Last Day!!\"", look);
+			Assert.Contains("You have completed your adventure in the Sushi Restaurant.", look);
+		}
+	}
+
 	// A buy that costs more than the money is refused: its button stays disabled and the money is kept.
 	[Fact]
 	public void AnUpgradeCostingMoreThanTheMoneyIsRefused()

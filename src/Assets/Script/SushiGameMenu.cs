@@ -754,6 +754,7 @@ public class SushiGameMenu : MonoBehaviour
 	{
 		this.canClickExit = true;
 		this.exit_btn.renderer.enabled = true;
+		EnableExitButton(true);
 		PackedSprite buttonScript = exit_btn.GetComponent<PackedSprite>();
 		outro_continue_btn.renderer.enabled = true;
 		
