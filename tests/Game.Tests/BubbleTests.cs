@@ -328,6 +328,26 @@ public class BubbleTests
 	}
 
 	[Fact]
+	public void TheWebTutorialsScissorsCutEveryWeb()
+	{
+		using (Play play = new Play())
+		{
+			EnterGarden(play, d => { d.bubbleLevel = 23; d.bubble_training = true; d.introBubbleStore = true; d.introCartStore = true; });
+			CalendarShows(play, "CalendarIntro/Message \"Cobweb Wave\"");
+			play.Do("click CalendarIntro/BtnContinue", "run 180");
+			PlayUntil(play, "TutorialPanel/Title \"Cobweb Wave\"", false);
+			Assert.Equal(3, Sprites(play.Look("Web")).Count);
+			Assert.DoesNotContain("MenuButton", play.Look("MenuPanel"));
+
+			ClickAt(play, Sprites(play.Look("Gift")).Find(s => s.what == "webScissor"));
+			play.Do("run 120");
+			Assert.Empty(play.Look("Web"));
+			Assert.DoesNotContain("TutorialPanel/", play.Look());
+			Assert.Contains("MenuPanel1/MenuButton [button]", play.Look("MenuPanel"));
+		}
+	}
+
+	[Fact]
 	public void ADayIsPassedOnlyWithBothItsGoals()
 	{
 		using (Play play = new Play())

@@ -82,7 +82,7 @@ public static class BubbleScene {
 		cliff.AddComponent<Cliff>();
 		float[] webX = { -3.5f, 0f, 3.5f };
 		for (int i = 0; i < webX.Length; i++) {
-			GameObject web = Obj("Web" + (i + 1), null, webX[i], 4.2f + (i % 2) * 0.3f, -0.3f);
+			GameObject web = Obj("Web" + (i + 1), null, webX[i], 2.5f + (i % 2) * 0.2f, -0.3f);
 			web.tag = "Web";
 			Sprite<PackedSprite>(web, 1.8f, 1.8f).SetAnimations("damaged", "wornOut");
 			Trigger(web, 0.5f);
