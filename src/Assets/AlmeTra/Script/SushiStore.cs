@@ -55,6 +55,8 @@ public class SushiStore : MonoBehaviour {
 		// Waiter Info
 		waiter.Clear();
 		waiter_side.Clear();
+		// Available Info
+		available_sushi_list.Clear();
 
 		for (int i = infoInit.FoodInfoCount(), j = 0; j < i; ++j)
 		{
