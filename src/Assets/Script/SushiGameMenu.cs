@@ -670,9 +670,13 @@ public class SushiGameMenu : MonoBehaviour
 				{
 					this.outro_taskitem2_script.SetAnimCompleteDelegate(PlaceCompleteStamp);
 				}
-				else 
+				else if (!questFinished)
 				{
 					this.outro_taskitem2_script.SetAnimCompleteDelegate(EnableOutroButtonDelegate);
+				}
+				else
+				{
+					this.outro_taskitem2_script.SetAnimCompleteDelegate(DisplayQuestDelegate);
 				}
 			}
 			else 
