@@ -135,7 +135,7 @@ public class SushiInfo : MonoBehaviour
 		new SushiChair.CHAIRDEF(new Vector3(21.5f, -20f, 96f), false),
 		new SushiChair.CHAIRDEF(new Vector3(21f, -45f, 94f), false),
 		new SushiChair.CHAIRDEF(new Vector3(20.5f, -70f, 92f), false),
-		new SushiChair.CHAIRDEF(new Vector3(20f, -75f, 90f), false),
+		new SushiChair.CHAIRDEF(new Vector3(20f, -95f, 90f), false),
 		new SushiChair.CHAIRDEF(new Vector3(-81f, -50f, 72f), true),
 		new SushiChair.CHAIRDEF(new Vector3(-71f, -37f, 74f), true),
 		new SushiChair.CHAIRDEF(new Vector3(-61f, -24f, 76f), true),
