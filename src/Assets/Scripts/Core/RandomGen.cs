@@ -34,7 +34,7 @@ public class RandomGen : MonoBehaviour {
 
 	public float GetRandomFloat(float min, float max) {
 		if (!myRandomEnabled) return min;
-		return min + (max - min) * (Next() / (float)uint.MaxValue);
+		return min + (max - min) * (Next() / (float)int.MaxValue);
 	}
 
 	// True in percent out of 100 draws.
