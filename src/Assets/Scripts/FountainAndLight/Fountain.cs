@@ -259,7 +259,7 @@ public class Fountain : MonoBehaviour {
 				for (int i = 0; i < 21; i++) {
 					if (isMouseInObject(fountain_sprites[i], mousePosition, ref depth, false)) {
 						if (depth < pick_depth) {
-							depth = pick_depth;
+							pick_depth = depth;
 							pick_index = i;
 						}
 					}
