@@ -52,7 +52,7 @@ public class Lightning : MonoBehaviour {
 	}
 	
 	public bool isFinishFlicking() {
-		if (lighting_stage == STAGE.LIGHTUP) {
+		if (lighting_stage == STAGE.BRIGHT) {
 			return true;
 		}
 		return false;
@@ -68,7 +68,7 @@ public class Lightning : MonoBehaviour {
 			} else {
 				visible = true;
 				mSprite.Hide(!visible);
-				lighting_stage = STAGE.LIGHTUP;
+				lighting_stage = STAGE.BRIGHT;
 			}
 		}
 	}
