@@ -473,6 +473,7 @@ public class FruitSimple : BaseMoveObject {
 				}
 				
 				foreach(FruitSimple other2 in result) {
+					if( other2.myFruitStage < STAGE.BUD || other2.myFruitStage > STAGE.MATURE ) continue;
 					fruitcount++;
 					GardenCamera.gComboFruitCount++;
 					other2.DoScore(true);
