@@ -2902,17 +2902,13 @@ public class GardenCamera : MonoBehaviour
 
 		ii = numOfGifts - giftArray.Count;	// Add yellow and golden coins
 		for( ;ii>0; ii-- ) {
-			if( levelData.bubbleLevel>= 7 && levelData.bubbleLevel < 21 ) {
-				if( rgen.GetBiasRandom( 50 ) ) {
-					giftArray.Add((int)rgen.GetRandom( 3, 7 ));
-					continue;
-				}
-			} else if( levelData.bubbleLevel > 21 && noMegnetInLevel == false) { // Random main item
+			if( levelData.bubbleLevel>= 7 && levelData.bubbleLevel < 21 && rgen.GetBiasRandom( 50 ) ) {
+				giftArray.Add((int)rgen.GetRandom( 3, 7 ));
+				continue;
+			} else if( levelData.bubbleLevel > 21 && noMegnetInLevel == false && rgen.GetBiasRandom( 5 ) ) { // Random main item
 				// Roll for main item
-				if( rgen.GetBiasRandom( 5 ) ) {
-					giftArray.Add(11);
-					continue;
-				}
+				giftArray.Add(11);
+				continue;
 			} else if( levelData.bubbleLevel == 16 || levelData.bubbleLevel == 17 ) {
 				if( rgen.GetBiasRandom( 60 ) ) {
 					giftArray.Add(8);
