@@ -377,6 +377,7 @@ public class StoreData : MonoBehaviour
 		UpdateTabs(store);
 		DisplayAvailableCash();
 		GenerateItemList();
+		page_number = 0;
 		if ((current_store == StoreData.StoreType.Juice) ||
 		    (current_store == StoreData.StoreType.Sushi))
 		{
