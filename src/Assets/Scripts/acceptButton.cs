@@ -55,6 +55,8 @@ public class acceptButton : MonoBehaviour {
 		}else{
 			//mousepos is not near
 			myPackedScript.PlayAnim(0);
+			if(!Input.GetMouseButton(0))
+				isMyMouseDown=false;
 		}
 		
 	}
