@@ -91,6 +91,9 @@ public class introButton : MonoBehaviour {
 			}
 		} else {
 			//mousepos is not near
+			if (!Input.GetMouseButton(0)) {
+				isMyMouseDown = false;
+			}
 			EndHover();
 		}
 	}
