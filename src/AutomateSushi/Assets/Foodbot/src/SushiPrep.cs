@@ -236,6 +236,7 @@ public class SushiPrep : MonoBehaviour
         page_change = true;
 
         SushiPrepObject prep_object = SushiPrepObject.instance;
+        prep_object.PrepChop_Button.controlIsEnabled = false;
         if (CorrectDishSelected())
         {
             prep_object.PrepResult_Sprite.PlayAnim("Correct");
