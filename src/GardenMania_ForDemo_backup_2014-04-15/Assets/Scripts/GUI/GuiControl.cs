@@ -589,7 +589,7 @@ public class GuiControl : MonoBehaviour {
 		    && gscript.save_data.numBuckets > 0) {
 			existed_msg = true;
 			gscript.save_data.introBubbleStore = true;
-		} else if (!gscript.save_data.introCartStore && GardenCamera.tutorialShop == 2) {
+		} else if (GardenCamera.tutorialShop == 2) {
 			existed_msg = true;
 			gscript.save_data.introCartStore = true;
 		}
