@@ -814,6 +814,8 @@ public class SushiChef : MonoBehaviour
 						{
 							node_position = myMover.GetMoveNode(food_va_va.node_name);
 							CalculateRouteToTarget(this.transform.position, node_position, 0);
+							SetState(ChefState.makeside);
+							sideitem = schedule.counter;
 						}
 						else
 						{
