@@ -1594,7 +1594,7 @@ public class SushiCustomer : MonoBehaviour
 		if(mOrigPatience != 0)
 		{
 			int heart_total_frames = (heart_frame_count - 1);
-			float original_animated_hearts = heart_count * heart_total_frames;
+			float original_animated_hearts = patience_hearts.Count * heart_total_frames;
 			float ratio = (mPatience * original_animated_hearts) / mOrigPatience;
 
 			int frame_range = Mathf.CeilToInt(ratio);
