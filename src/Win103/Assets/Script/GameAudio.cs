@@ -510,6 +510,10 @@ public class GameAudio : MonoBehaviour
         for (a = 0; a < count; a++)
         {
             audio = getActiveAudio(a);
+            if ((audio.type == AudioType.Music) && (audio != active_music))
+            {
+                continue;
+            }
             UnPauseSound(audio);
         }
     }
