@@ -98,6 +98,9 @@ public class  panelContinueButton  : MonoBehaviour {
 			}
 		} else {
 			myPackedScript.PlayAnim(0);
+			if ( false == Input.GetMouseButton(0) ) {
+				isMyMouseDown	=	false;
+			}
 		}
 	}
 	
