@@ -104,7 +104,7 @@ public class leafGift: BaseMoveObject {
     }
 
     private void OnTriggerEnter(Collider other) {
-        if(other.tag == "Bubble") {
+        if(other.tag == "Bubble" && !beShot) {
             beShot= true;
             if(transform.position.x > -6.0f && transform.position.x < 6.5f) {
                 //clicking on borders should not crash
