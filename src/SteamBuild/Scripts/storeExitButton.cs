@@ -138,6 +138,9 @@ public class storeExitButton : MonoBehaviour {
 			}
 		} else {
 			myPackedScript.PlayAnim(0);
+			if (!Input.GetMouseButton(0)) {
+				isMyMouseDown = false;
+			}
 		}
     }
 	
