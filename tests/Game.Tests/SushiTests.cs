@@ -186,10 +186,12 @@ public class SushiTests
 			play.Do("click CounterLobster");
 			Until(play, "SushiPrep/PrepName", "\"", 600);
 			for (int i = 0; i < 5 && !play.Look("SushiPrep/PrepName").Contains("Lobster"); i++) play.Do("click PrepRight", "run 5");
-			play.Do("click PrepChop");
+			play.Do("click PrepChop", "run 2", "click PrepChop");
 			Until(play, "SushiPrep/PrepResult", "[Correct]", 60);
 			UntilGone(play, "SushiPrep/PrepChop", 200);
 			Until(play, "CounterLobster", "[counter Lobster 1]", 60);
+			play.Do("run 60");
+			Assert.Empty(Host.Errors);	// the second press while the result showed was not taken
 		}
 	}
 
