@@ -52,6 +52,13 @@ public class BubbleTests
 		play.Do(At(bubble.x, bubble.y), "down", At(bubble.x + dx / 2, bubble.y + dy / 2), "run 1", At(bubble.x + dx, bubble.y + dy), "run 1", "up");
 	}
 
+	// Presses on a button, moves off it, lets go there and comes back over it without pressing: no click.
+	static void LetGoOff(Play play, string button)
+	{
+		Vector3 at = Host.ScreenPointOf(Host.FindPath(button));
+		play.Do(At(at.x, at.y), "down", At(at.x, at.y - 200), "run 2", "up", At(at.x, at.y), "run 200");
+	}
+
 	static void ClickAt(Play play, Seen thing)
 	{
 		play.Do(At(thing.x, thing.y), "down", "up");
@@ -167,12 +174,16 @@ public class BubbleTests
 			play.Do("click BtnConfirm", "run 60");
 			Assert.Contains("StoreData/ScreenEarnings \"380\"", play.Look("StoreData"));
 			Assert.Empty(play.Look("ConfirmPanel"));
+			LetGoOff(play, "StoreData/ContinueButton");
+			Assert.Contains("StoreData/ScreenEarnings \"380\"", play.Look("StoreData"));
 
 			play.Do("click StoreData/ContinueButton", "run 200");
 			Assert.Empty(play.Look("StoreData"));
 			Assert.Contains("CalendarIntro/BtnContinue [button]", play.Look("CalendarIntro"));
 			Assert.Contains("<numBuckets>1</numBuckets>", play.Profile("Ann"));
 			Assert.Contains("<money>380</money>", play.Profile("Ann"));
+			LetGoOff(play, "BtnStore");
+			Assert.Empty(play.Look("StoreData"));
 
 			play.Do("click BtnCartStore", "run 150");
 			store = play.Look("Screen1/Panel1");
