@@ -1,5 +1,5 @@
 // Stand-in for the Unity 4 player (the host program): the frame loop, scene builders registered by name,
-// the mouse and keyboard a player would use, and the console of DESIGN.md on standard input.
+// the mouse and keyboard a player would use, and the console on standard input.
 // Plain replacement written for this game; not Unity's code.
 using System;
 using System.Collections.Generic;

@@ -38,7 +38,7 @@ public class EgghouseTests
 	}
 
 	[Fact]
-	public void Job17_AnEggOnAPillowHatchesOnRattlesDropsCoinsAndIsSavedOnExit()
+	public void AnEggOnAPillowHatchesOnRattlesDropsCoinsAndIsSavedOnExit()
 	{
 		using (Play play = new Play())
 		{
@@ -75,7 +75,7 @@ public class EgghouseTests
 	}
 
 	[Fact]
-	public void Job17_SellingAPetAsksFirstCancelKeepsItConfirmPaysForIt()
+	public void SellingAPetAsksFirstCancelKeepsItConfirmPaysForIt()
 	{
 		using (Play play = new Play())
 		{
@@ -117,7 +117,7 @@ public class EgghouseTests
 	}
 
 	[Fact]
-	public void Job18_TheCreatureStoreSellsFromTheMoneyRefusesWhatItCannotPayAndLetsPlayOn()
+	public void TheCreatureStoreSellsFromTheMoneyRefusesWhatItCannotPayAndLetsPlayOn()
 	{
 		using (Play play = new Play())
 		{

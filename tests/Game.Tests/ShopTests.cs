@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Job 19, the general shop (level Shop): from the town map's Shop button, through the console's host calls.
+// The general shop (level Shop): from the town map's Shop button, through the console's host calls.
 public class ShopTests
 {
 	// A profile as the story leaves it once every place of the town is open (StoryLine: the Shop

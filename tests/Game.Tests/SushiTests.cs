@@ -86,7 +86,7 @@ public class SushiTests
 		for (int i = 0; i < steps; i++) data.sushi_training[i] = true;
 	}
 
-	// Job 13: the first day, with its training: two customers seated, served and paid; the outro shows the
+	// The first day, with its training: two customers seated, served and paid; the outro shows the
 	// earnings against the goal; leaving for the town keeps the next day and the money in the profile.
 	[Fact]
 	public void ASushiDayServesCustomersAndTheProfileKeepsTheNextDayAndTheEarnings()
@@ -118,7 +118,7 @@ public class SushiTests
 		}
 	}
 
-	// Job 14: a juice day with iced drinks: the juice is made, put in the blender and taken out cold,
+	// A juice day with iced drinks: the juice is made, put in the blender and taken out cold,
 	// delivered, drunk and paid; the day counts the iced drink for its goal.
 	[Fact]
 	public void AJuiceDayServesAnIcedDrinkThroughTheBlender()
@@ -159,7 +159,7 @@ public class SushiTests
 		}
 	}
 
-	// Job 15: a dish runs out; the chef prepares more on the board: a wrong dish fails and leaves it empty,
+	// A dish runs out; the chef prepares more on the board: a wrong dish fails and leaves it empty,
 	// the right one fills it again.
 	[Fact]
 	public void PreparingTheWrongDishFailsAndTheRightOneRefillsIt()
@@ -195,7 +195,7 @@ public class SushiTests
 		}
 	}
 
-	// Job 16: the calendar's store sells an upgrade for the money; leaving it loads the day again, which
+	// The calendar's store sells an upgrade for the money; leaving it loads the day again, which
 	// now offers what was bought.
 	[Fact]
 	public void AnUpgradeBoughtInTheStoreIsPaidAndOfferedTheNextDay()
@@ -226,7 +226,7 @@ public class SushiTests
 		}
 	}
 
-	// Job 20: the day the store opens its training shows and waits for each step (open the store, buy,
+	// The day the store opens its training shows and waits for each step (open the store, buy,
 	// confirm, leave); the finished steps are saved and do not show again.
 	[Fact]
 	public void TheStoreTrainingAdvancesWithThePlayersStepsAndIsSaved()
@@ -332,7 +332,7 @@ public class SushiTests
 		}
 	}
 
-	// Job 10: the charms won by quests show on the calendar; the one the player picks is the active charm.
+	// The charms won by quests show on the calendar; the one the player picks is the active charm.
 	[Fact]
 	public void PickingACharmOnTheCalendarMakesItTheActiveCharm()
 	{

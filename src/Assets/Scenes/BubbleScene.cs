@@ -3,7 +3,7 @@ using UnityEngine;
 using static Scenes;
 
 // Level Bubble: the fruit garden day (GardenCamera, the cart, the calendar, the stores).
-// Holds only what the code looks up or reads (jobs.md section 3 "Bubble"), with blank placeholder art.
+// Holds only what the code looks up or reads, with blank placeholder art.
 //
 // The view: the camera sits at y 1 with orthographic size 5 (about 13.3 x 10 units, x -6.7..6.7, y -4..6):
 // the garden the code lays out between GLOBAL_ENUM.SCN_LEFT/RIGHT (-7.35..7.2, things come in from just past

@@ -3,8 +3,8 @@ using UnityEngine;
 using static Scenes;
 
 // Level Egghouse: the egg house (pet care, selling, graduation, the creature store).
-// Holds only what the code looks up or reads (jobs.md section 3 "Egghouse", StoreData's hierarchy as in
-// "Shop"), with blank placeholder art. EgghouseGame (on the MainCamera) sets the house up in
+// Holds only what the code looks up or reads (StoreData's hierarchy as in
+// ShopScene), with blank placeholder art. EgghouseGame (on the MainCamera) sets the house up in
 // OnLevelWasLoaded: it puts the saved pets on their pillows (clones of the four pet prefabs) and the
 // shelf of eight items (clones of StoreItemPrefab, each over a StoreBgPrefab clone).
 //
@@ -133,7 +133,7 @@ public static class EgghouseScene {
 		Button("GiftButton", reward, 0f, -2.2f, -0.3f, 2f, 0.7f, gui, method);
 	}
 
-	// The creature store (StoreData, opened on StoreType.Creature): the StoreData hierarchy of jobs.md "Shop",
+	// The creature store (StoreData, opened on StoreType.Creature): the StoreData hierarchy of ShopScene,
 	// left by its ContinueButton (storeExitButton btnType 3, back to the egg house).
 	static void BuildStore(GuiControl gui) {
 		GameObject store = Obj("StoreData", null, ViewX, ViewY, -6f);

@@ -2,7 +2,7 @@ using UnityEngine;
 using static Scenes;
 
 // Level Main: the town map with its title, profile, option, credits, story and fountain panels.
-// Holds only what the code looks up or reads (jobs.md section 3 "Main"), with blank placeholder art.
+// Holds only what the code looks up or reads, with blank placeholder art.
 //
 // The view: the camera's orthographic size is 5 (a 4:3 view of about 13.3 x 10 units around the origin),
 // the size the code's own positions assume: the fountain pieces' tray at y -4.7 (Fountain start_position

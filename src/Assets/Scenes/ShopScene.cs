@@ -2,7 +2,7 @@ using UnityEngine;
 using static Scenes;
 
 // Level Shop: the general store (StoreData's Sushi, Juice, Bubble and Creature tabs).
-// Holds only what the code looks up or reads (jobs.md section 3 "Shop"), with blank placeholder art.
+// Holds only what the code looks up or reads, with blank placeholder art.
 //
 // ShopInit opens the store (StoreData.ActivatePanel(General)) on its first Update; StoreData finds its
 // parts by name under its own object (StoreData.Awake) and shows and hides them itself; the tabs are

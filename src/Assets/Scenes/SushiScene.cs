@@ -3,7 +3,7 @@ using UnityEngine;
 using static Scenes;
 
 // Levels Sushi and Juice: the restaurant day (one script set; SushiInfo.JuiceGameActive tells them apart).
-// Holds only what the code looks up or reads (jobs.md section 3 "Sushi and Juice"), with blank placeholder art.
+// Holds only what the code looks up or reads, with blank placeholder art.
 //
 // The view: the restaurant code works in units about 20 times those of the town map (SushiInfo's chairs,
 // counters and plates lie between x -130 and 130, y -95 and 55; CalendarAnim.ResetCalendar(20)), so the
@@ -364,7 +364,7 @@ public static class SushiScene {
 
 	// ---- StoreData: the restaurant upgrade store of the calendar's Store button ----
 
-	// In town-map units under a root scaled 20 times. StoreData.Awake reads this hierarchy (jobs.md "Shop");
+	// In town-map units under a root scaled 20 times. StoreData.Awake reads this hierarchy (as in ShopScene);
 	// the tab prefabs must be named SushiTab, JuiceTab, BubbleTab and CreatureTab ("SushiTab(Clone)").
 	// Screen1 is never brought in, so it is not hidden at the start; ConfirmPanel is brought in per buy.
 	static void BuildStore(GuiControl gui) {
