@@ -1,4 +1,4 @@
-// PlayAnim indices of the CanonAim sprite (Canon.cs): idle, held down, no rockets left.
+// PlayAnim indices of the CanonAim sprite (CanonAim.cs): idle, held down, no rockets left.
 public enum CANON_ANIM {
 	RELEASED_ENABLED,
 	PRESSED_ENABLED,
