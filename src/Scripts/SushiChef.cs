@@ -763,15 +763,15 @@ public class SushiChef : MonoBehaviour
 				switch(schedule.type)
 				{
 				case SushiManager.ScheduleType.makefood:
-					SushiManager.FOODDEF food_va_va = schedule.counter.mFood;
-					if(food_va_va.servings == 0)
+					SushiManager.FOODDEF counter_food = schedule.counter.mFood;
+					if(counter_food.servings == 0)
 					{
-						prepfood = food_va_va;
-						if(food_va_va.side){
-							if(mChefType == ChefType.Waiter && food_va_va.cheftype == SushiChef.ChefType.Sushi){
+						prepfood = counter_food;
+						if(counter_food.side){
+							if(mChefType == ChefType.Waiter && counter_food.cheftype == SushiChef.ChefType.Sushi){
 								node_position = myMover.GetMoveNode(myInfo.GetChefInfo((int)mChefType).sidepos.node_name);
 							} else{
-								node_position = myMover.GetMoveNode(food_va_va.node_name);
+								node_position = myMover.GetMoveNode(counter_food.node_name);
 							}
 							if(mChefType == ChefType.Teppan)
 							{
@@ -808,19 +808,19 @@ public class SushiChef : MonoBehaviour
 					else
 					{
 						if(!myTraining.getTutorialMode())
-							myStore.updateTextDisplay(food_va_va);
-						makefood = food_va_va;
-						if(food_va_va.side)
+							myStore.updateTextDisplay(counter_food);
+						makefood = counter_food;
+						if(counter_food.side)
 						{
-							node_position = myMover.GetMoveNode(food_va_va.node_name);
+							node_position = myMover.GetMoveNode(counter_food.node_name);
 							CalculateRouteToTarget(this.transform.position, node_position, 0);
 							SetState(ChefState.makeside);
 							sideitem = schedule.counter;
 						}
 						else
 						{
-							node_position = myMover.GetMoveNode(food_va_va.node_name);
-							CalculateRouteToTarget(this.transform.position, node_position, food_va_va.node_path);
+							node_position = myMover.GetMoveNode(counter_food.node_name);
+							CalculateRouteToTarget(this.transform.position, node_position, counter_food.node_path);
 							SetState(ChefState.pickup_food);
 						}
 					}
@@ -890,15 +890,15 @@ public class SushiChef : MonoBehaviour
 						{
 							if(!mCurServing.mTeppan)
 							{
-								int temp1 = 6 + mCurServing.Get_mSeatId().chair_id - 1;
-								node_name = "Track4_" + temp1 /10 + temp1 %10;
+								int node_number = 6 + mCurServing.Get_mSeatId().chair_id - 1;
+								node_name = "Track4_" + node_number /10 + node_number %10;
 								node_position = myMover.GetMoveNode(node_name);
 								CalculateRouteToTarget(this.transform.position, node_position, 4);
 							}
 							else
 							{
-								int temp1 = mCurServing.Get_mSeatId().chair_id - 1;
-								node_name = "Track4_" + temp1 /10 + temp1 %10;
+								int node_number = mCurServing.Get_mSeatId().chair_id - 1;
+								node_name = "Track4_" + node_number /10 + node_number %10;
 								node_position = myMover.GetMoveNode(node_name);
 								CalculateRouteToTarget(this.transform.position, node_position, 4);
 							}
@@ -911,8 +911,8 @@ public class SushiChef : MonoBehaviour
 						}
 						else 
 						{
-							int temp1 = mCurServing.Get_mSeatId().chair_id - 6;
-							node_name = "Track5_" + temp1 /10 + temp1 %10;
+							int node_number = mCurServing.Get_mSeatId().chair_id - 6;
+							node_name = "Track5_" + node_number /10 + node_number %10;
 							node_position = myMover.GetMoveNode(node_name);
 							CalculateRouteToTarget(this.transform.position, node_position, 5);
 						}
@@ -952,8 +952,8 @@ public class SushiChef : MonoBehaviour
 						SetState(ChefState.drinking);
 						if(!mCurServing.mTeppan)
 						{
-							int temp1 = 6 + mCurServing.Get_mSeatId().chair_id - 1;
-							node_name = "Track4_" + temp1 /10 + temp1 %10;
+							int node_number = 6 + mCurServing.Get_mSeatId().chair_id - 1;
+							node_name = "Track4_" + node_number /10 + node_number %10;
 							node_position = myMover.GetMoveNode(node_name);
 							CalculateRouteToTarget(this.transform.position, node_position, 4);
 						}
@@ -964,8 +964,8 @@ public class SushiChef : MonoBehaviour
 							CalculateRouteToTarget(this.transform.position, node_position, 0);
 						}
 						else {
-							int temp1 = mCurServing.Get_mSeatId().chair_id - 6;
-							node_name = "Track4_" + temp1 /10 + temp1 %10;
+							int node_number = mCurServing.Get_mSeatId().chair_id - 6;
+							node_name = "Track4_" + node_number /10 + node_number %10;
 							node_position = myMover.GetMoveNode(node_name);
 							if(myManager.AnyoneWaiting()){
 								CalculateRouteToTarget(this.transform.position, node_position, 6);
@@ -1004,14 +1004,14 @@ public class SushiChef : MonoBehaviour
 					{
 						if(!mCurServing.mTeppan)
 						{
-							int temp1 = 6 + mCurServing.Get_mSeatId().chair_id - 1;
-							node_name = "Track4_" + temp1 /10 + temp1 %10;
+							int node_number = 6 + mCurServing.Get_mSeatId().chair_id - 1;
+							node_name = "Track4_" + node_number /10 + node_number %10;
 							node_position = myMover.GetMoveNode(node_name);
 							CalculateRouteToTarget(this.transform.position, node_position, 4);
 						}
 						else {
-							int temp1 = mCurServing.Get_mSeatId().chair_id - 1;
-							node_name = "Track4_" + temp1 /10 + temp1 %10;
+							int node_number = mCurServing.Get_mSeatId().chair_id - 1;
+							node_name = "Track4_" + node_number /10 + node_number %10;
 							node_position = myMover.GetMoveNode(node_name);
 							CalculateRouteToTarget(this.transform.position, node_position, 4);
 						}
@@ -1024,8 +1024,8 @@ public class SushiChef : MonoBehaviour
 					}
 					else 
 					{
-						int temp1 = mCurServing.Get_mSeatId().chair_id - 6;
-						node_name = "Track5_" + temp1 /10 + temp1 %10;
+						int node_number = mCurServing.Get_mSeatId().chair_id - 6;
+						node_name = "Track5_" + node_number /10 + node_number %10;
 						node_position = myMover.GetMoveNode(node_name);
 						CalculateRouteToTarget(this.transform.position, node_position, 5);
 					}

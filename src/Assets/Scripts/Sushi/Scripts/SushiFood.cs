@@ -130,8 +130,8 @@ public class SushiFood : MonoBehaviour {
 		
 			mfd = si.MakeFoodInfoItem(i);
 			
-			GameObject foo = (GameObject) Instantiate(FoodPrefab, mfd.pos, Quaternion.identity);
-			sfi = foo.GetComponent<SushiFoodItem>();
+			GameObject food_object = (GameObject) Instantiate(FoodPrefab, mfd.pos, Quaternion.identity);
+			sfi = food_object.GetComponent<SushiFoodItem>();
 			
             sfi.orig_scale = sfi.transform.localScale;
 			sm.addToFoodItems(sfi);
@@ -146,7 +146,7 @@ public class SushiFood : MonoBehaviour {
 		SushiInfo si = SushiInfo.instance;
 		SushiManager sm = SushiManager.instance;
 		
-		GameObject foo = (GameObject) Instantiate(FoodPrefab, new Vector3(0,0,0), Quaternion.identity);
+		GameObject food_object = (GameObject) Instantiate(FoodPrefab, new Vector3(0,0,0), Quaternion.identity);
 		
         Vector3 scale;
         
@@ -169,8 +169,8 @@ public class SushiFood : MonoBehaviour {
 			if (hand == "Left") {
 			
 				// ConnectObjectToParent() does not properly apply rotation if parent is rotated, so offset fix
-				sm.ConnectObjectToParent(foo.transform, chef.left_hand_item.transform, topping_offset_hack, Quaternion.identity, Vector3.one);
-				chef.left_hand_extra_item = foo.GetComponent<SushiFoodItem>();
+				sm.ConnectObjectToParent(food_object.transform, chef.left_hand_item.transform, topping_offset_hack, Quaternion.identity, Vector3.one);
+				chef.left_hand_extra_item = food_object.GetComponent<SushiFoodItem>();
 				chef.left_hand_extra_item.SetItemType(food);
 				
 				// for juice game, toppings have same holding x/y, scaled down
@@ -185,8 +185,8 @@ public class SushiFood : MonoBehaviour {
 			else {
 				
 				// ConnectObjectToParent() does not properly apply rotation if parent is rotated, so offset fix
-				sm.ConnectObjectToParent(foo.transform, chef.right_hand_item.transform, topping_offset_hack, Quaternion.identity, Vector3.one);
-				chef.right_hand_extra_item = foo.GetComponent<SushiFoodItem>();
+				sm.ConnectObjectToParent(food_object.transform, chef.right_hand_item.transform, topping_offset_hack, Quaternion.identity, Vector3.one);
+				chef.right_hand_extra_item = food_object.GetComponent<SushiFoodItem>();
 				chef.right_hand_extra_item.SetItemType(food);
 				
 				// for juice game, toppings have same holding x/y, scaled down
@@ -203,8 +203,8 @@ public class SushiFood : MonoBehaviour {
 		
 			if (hand == "Left") {
 				
-				sm.ConnectObjectToParent(foo.transform, chef.GetLeftArmPtr().transform, GetFoodOffset(chef, hand, food), Quaternion.identity, scale);
-				chef.left_hand_item = foo.GetComponent<SushiFoodItem>();
+				sm.ConnectObjectToParent(food_object.transform, chef.GetLeftArmPtr().transform, GetFoodOffset(chef, hand, food), Quaternion.identity, scale);
+				chef.left_hand_item = food_object.GetComponent<SushiFoodItem>();
 				chef.left_hand_item.SetItemType(food);
 			
 				// need to turn off visibilty
@@ -247,8 +247,8 @@ public class SushiFood : MonoBehaviour {
 			else {
 
 				
-				sm.ConnectObjectToParent(foo.transform, chef.GetRightArmPtr().transform, GetFoodOffset(chef, hand, food), Quaternion.identity, scale);
-				chef.right_hand_item = foo.GetComponent<SushiFoodItem>();
+				sm.ConnectObjectToParent(food_object.transform, chef.GetRightArmPtr().transform, GetFoodOffset(chef, hand, food), Quaternion.identity, scale);
+				chef.right_hand_item = food_object.GetComponent<SushiFoodItem>();
 				chef.right_hand_item.SetItemType(food);
 				
 				// need to turn off visibilty
