@@ -389,10 +389,6 @@ public class StoreData : MonoBehaviour
 					page_number = 3;
 			}
 		}
-		else if (current_store == StoreData.StoreType.Cart)
-		{
-			page_number = 0;
-		}
 		GeneratePanel();
 		UpdateArrows();
 		item_scale = 1;
