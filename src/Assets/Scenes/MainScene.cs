@@ -18,9 +18,6 @@ public static class MainScene {
 
 	// The fountain: the 21 places of Fountain.fountain_sprites, as rows of a fountain (top to bottom).
 	// 'C' centred; 'L' / 'R' to the left / right of the fountain's axis (x = 0).
-	// Fountain.isMouseInObject tests a place's x against its local corners only (TopLeft.x .. BottomRight.x),
-	// so every place keeps its transform on the axis and the left/right ones get a right/left anchor:
-	// the place's hit area is then where it is drawn.
 	static readonly string[][] fountainRows = {
 		new[] { "C", "FountainEmeraldSphere" },
 		new[] { "LR", "FountainBlueGemSphere", "FountainRubySphere" },
@@ -239,10 +236,10 @@ public static class MainScene {
 			string[] r = fountainRows[row];
 			float y = rowTop - rowStep * row;
 			if (r[0] == "C") {
-				FountainPlace(panel, r[1], 0f, y, 1.4f, rowHeight, SpriteRoot.ANCHOR_METHOD.MIDDLE_CENTER);
+				FountainPlace(panel, r[1], 0f, y, 1.4f, rowHeight);
 			} else {
-				FountainPlace(panel, r[1], -0.05f, y, 2f, rowHeight, SpriteRoot.ANCHOR_METHOD.MIDDLE_RIGHT);
-				FountainPlace(panel, r[2], 0.05f, y, 2f, rowHeight, SpriteRoot.ANCHOR_METHOD.MIDDLE_LEFT);
+				FountainPlace(panel, r[1], -1.05f, y, 2f, rowHeight);
+				FountainPlace(panel, r[2], 1.05f, y, 2f, rowHeight);
 			}
 		}
 		Sprite<PackedSprite>(Obj("FountainBase", panel, 0f, -4.4f, -0.2f), 5f, 0.5f).SetAnimations("Broken", "Fixed");
@@ -253,9 +250,8 @@ public static class MainScene {
 		Button("btnBack", panel, 5.65f, -2f, -1f, 1.8f, 0.7f, gui, "FountainExit");
 	}
 
-	static void FountainPlace(GameObject panel, string name, float x, float y, float w, float h, SpriteRoot.ANCHOR_METHOD anchor) {
+	static void FountainPlace(GameObject panel, string name, float x, float y, float w, float h) {
 		PackedSprite place = Sprite<PackedSprite>(Obj(name, panel, x, y, -0.3f), w, h);
-		place.anchor = anchor;
 		place.SetAnimations("Empty", "Placed");
 	}
 

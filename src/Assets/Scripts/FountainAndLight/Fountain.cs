@@ -411,8 +411,8 @@ public class Fountain : MonoBehaviour {
 			top = sprite.transform.position.y + half_height;
 			bottom = sprite.transform.position.y - half_height;
 		} else {
-			left = sprite.TopLeft.x;
-			right = sprite.BottomRight.x;
+			left = sprite.TopLeft.x + sprite.transform.position.x;
+			right = sprite.BottomRight.x + sprite.transform.position.x;
 			top = sprite.TopLeft.y + sprite.transform.position.y;
 			bottom = sprite.BottomRight.y + sprite.transform.position.y;
 		}
